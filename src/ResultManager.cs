@@ -88,7 +88,7 @@ public class ResultManager : MonoBehaviour {
 		int exp = PlayerPrefs.GetInt("EXP",0);
 		// Every run, cleared or not, adds 10 EXP.
 		exp += 10;
-		if (exp == 999999990) {
+		if (exp >= 999999990) {
 			exp = 999999990;
 		}
 		PlayerPrefs.SetInt("EXP",exp);
