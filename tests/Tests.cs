@@ -51,7 +51,7 @@ public class Tests {
 	static float Y(string name){ return Obj(name).transform.position.y; }
 
 	// Start after 0.8 s, land, climb: the scene's path to the goal that misses the shots.
-	static void Climb(float landing){
+	static void Climb(string landing){
 		Run("click play", "wait 0.8", "click start", "wait " + landing);
 		for (int i = 0; i < 15 && Main.is_game_start; i++) Run("hold 0.4");
 	}
@@ -119,7 +119,7 @@ public class Tests {
 	[Fact]
 	public void PlaySessionFallsToTheTreasureClimbsToTheGoalAndOpensAgainReset(){
 		Launch();
-		Climb(4.5f);
+		Climb("4.5");
 		Assert.Equal(1, Count("[sound] treasure get"));
 		Assert.Equal(1, Count("[sound] goal"));
 		Assert.True(Main.is_game_clear);
@@ -139,7 +139,7 @@ public class Tests {
 	[Fact]
 	public void AnEnemyHitEndsTheRunWithTimeFrozenAndTheTreasureDropped(){
 		Launch();
-		Climb(3.8f);
+		Climb("3.8");
 		Assert.Equal(1, Count("[sound] treasure get"));
 		Assert.Equal(1, Count("[sound] damage"));
 		Assert.Equal("face hurt", Sprite("head"));
@@ -227,9 +227,9 @@ public class Tests {
 		Assert.DoesNotContain(fireball, Engine.objects);
 	}
 
-	// Frames until an enemy's shot appears.
+	// Frames until an enemy's shot appears, at most two seconds.
 	static GameObject Shot(string name){
-		while (!Engine.objects.Any(o => o.name == name)) Program.Frame();
+		for (int i = 0; i < 120 && !Engine.objects.Any(o => o.name == name); i++) Program.Frame();
 		return Obj(name);
 	}
 
@@ -268,7 +268,7 @@ public class Tests {
 	[Fact]
 	public void ResultOfTheFirstClearSavesRecordSwordExpAndTitleThenLeadsToTheEnding(){
 		Launch(0);
-		Climb(4.5f);
+		Climb("4.5");
 		Reload();
 		Assert.Equal(Main.game_timer, PlayerPrefs.GetFloat("bestTime", 0));
 		Assert.Equal(new[] { 1, 10 }, new[] { PlayerPrefs.GetInt("swords", 0), PlayerPrefs.GetInt("EXP", 0) });
@@ -363,16 +363,17 @@ public class Tests {
 
 	[Fact]
 	public void AdsActivateAtStartAndOnEveryResume(){
+		const string activity = "(com.unity3d.player.UnityPlayer.currentActivity";
+		const string gameFeat = "[java] jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin.activateGF" + activity + ", False, True, True)";
+		const string goodAd = "[java] ad.goodadcontroller.GoodAdController.showGoodAd";
 		Launch();
 		Run("pause");
-		Assert.Equal(1, Count("[java] jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin.activateGF(com.unity3d.player.UnityPlayer.currentActivity, False, True, True)"));
-		Assert.Equal(0, Count("[java] ad.goodadcontroller.GoodAdController.showGoodAd(com.unity3d.player.UnityPlayer.currentActivity)"));
+		Assert.Equal(new[] { 1, 0 }, new[] { Count(gameFeat), Count(goodAd + activity + ")") });
 		Run("resume", "resume");
-		Assert.Equal(3, Count("[java] jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin.activateGF(com.unity3d.player.UnityPlayer.currentActivity, False, True, True)"));
-		Assert.Equal(2, Count("[java] ad.goodadcontroller.GoodAdController.showGoodAd(com.unity3d.player.UnityPlayer.currentActivity)"));
+		Assert.Equal(new[] { 3, 2 }, new[] { Count(gameFeat), Count(goodAd + activity + ")") });
 		GoodAdManager.BindShowGoodAdForFullScreenOnly();
 		GoodAdManager.BindShowGoodAdForDialogOnly();
-		Assert.Equal(1, Count("[java] ad.goodadcontroller.GoodAdController.showGoodAdForFullScreenOnly(com.unity3d.player.UnityPlayer.currentActivity)"));
-		Assert.Equal(1, Count("[java] ad.goodadcontroller.GoodAdController.showGoodAdForDialogOnly(com.unity3d.player.UnityPlayer.currentActivity)"));
+		Assert.Equal(1, Count(goodAd + "ForFullScreenOnly" + activity + ")"));
+		Assert.Equal(1, Count(goodAd + "ForDialogOnly" + activity + ")"));
 	}
 }
