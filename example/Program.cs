@@ -118,6 +118,7 @@ public static class Program {
 		clips[op.opPlayer.AddComponent<Animator>()] = 0;
 		op.talkSE = new AudioClip("talk");
 		op.audioSE = op.gameObject.AddComponent<AudioSource>();
+		Button("skip", op, op.OnClickTitle);
 
 		title.gameMain = main;
 		title.swordTitles = new[] { 1, 10, 100, 1000 };

@@ -23,11 +23,11 @@ public class AdController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On resume the current activity is looked up again before activateGF is repeated, so the call
-	/// always gets the activity live at that moment.
+	/// On resume on Android the current activity is looked up again before activateGF is repeated, so
+	/// the call always gets the activity live at that moment.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
-		if(pauseStatus == false) {
+		if(pauseStatus == false && Application.platform == RuntimePlatform.Android) {
 			unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 			//Android Pluginクラスの取得を取得してメソッドを呼び出す

@@ -32,10 +32,11 @@ public class GoodAdManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows an ad every time the app comes back from the background. Pausing itself shows nothing.
+	/// On Android, shows an ad every time the app comes back from the background. Pausing itself shows
+	/// nothing.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
-		if(pauseStatus == false) {
+		if(pauseStatus == false && Application.platform == RuntimePlatform.Android) {
 			BindShowGoodAd();
 		}
 	}

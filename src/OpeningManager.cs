@@ -27,6 +27,8 @@ public class OpeningManager : MonoBehaviour {
 	    //Soud
 	    audioSE.volume = 0.3f;
 		gameObject.SetActive (true);
+		// Either story starts from its first line.
+		talkCnt = 0;
 		// Any value other than 0 or 1 leaves mode as it was.
 		switch (_mode) {
 		case 0:

@@ -334,7 +334,11 @@ public class Tests {
 
 	[Fact]
 	public void EndingTalksChangeFacesAndOpensANewSession(){
-		Finish(true, 5, 0, 0, 0);
+		// The opening left midway: the ending still starts from its first line.
+		Program.Build();
+		Run("tap", "tap", "tap", "click skip", "click play");
+		Main.is_game_clear = true;
+		Main.GameOver();
 		Run("click retry");
 		Assert.Equal(new[] { "ending talk 9", "ending talk 4", "story face 0" }, new[] { Sprite("box 0"), Sprite("box 1"), Sprite("story face") });
 		Assert.True(Obj("figure").activeInHierarchy);
