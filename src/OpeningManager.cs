@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Tap-through dialogue for the opening (mode 0) and the ending (mode 1). Each tap shows the next
