@@ -10,9 +10,9 @@ public class BulletController : MonoBehaviour {
 		if (transform.position.x > 0) {
 			speed = speed * -1;
 		} else if (transform.position.x < 0) {
-			var rot = transform.localScale;
-			rot.x = -1;
-			transform.localScale = rot;
+			var scale = transform.localScale;
+			scale.x = -1;
+			transform.localScale = scale;
 		}
 	}
 	

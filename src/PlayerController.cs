@@ -44,8 +44,8 @@ public class PlayerController : MonoBehaviour {
 	void Update () {
 	    // Velocity is written only here, so nothing is driven before Start is pressed.
 	    if(gameMainCanvas.is_game_start){
-		    Vector2 pos;
-		    pos = GetComponent<Rigidbody2D>().velocity; //現在の位置
+		    Vector2 velocity;
+		    velocity = GetComponent<Rigidbody2D>().velocity; //現在の速度
 		    check_landed(); //着地判定
 		    step_timer += Time.deltaTime;
 
@@ -80,7 +80,7 @@ public class PlayerController : MonoBehaviour {
 				switch(step){
 				case STEP.JUMP:
 					// The launch speed is sqrt(9.8 × 2) ≈ 4.43 units/s upward.
-					pos.y = Mathf.Sqrt(9.8f * JUMP_HEIGHT_MAX); //ジャンプ
+					velocity.y = Mathf.Sqrt(9.8f * JUMP_HEIGHT_MAX); //ジャンプ
 					is_key_released = false; //キーを離していない状態
 					break;
 				}
@@ -89,30 +89,30 @@ public class PlayerController : MonoBehaviour {
 	        //各ステップ
 			switch(step){
 	    		case STEP.STAY: //待機
-					pos.y = 0;
+					velocity.y = 0;
 					break;
 
 				case STEP.FALL: //落下
 					// Speeds up by 4.9/s² downward and is clamped to 2 in either direction. A rise
 					// of 4.43 left over from JUMP therefore drops to 2 on the first FALL frame.
-					pos.y = pos.y - ACCELERATION * Time.deltaTime;
-					if(Mathf.Abs(pos.y) > SPEED_MAX){
-						pos.y = pos.y * (SPEED_MAX / Mathf.Abs(pos.y));
+					velocity.y = velocity.y - ACCELERATION * Time.deltaTime;
+					if(Mathf.Abs(velocity.y) > SPEED_MAX){
+						velocity.y = velocity.y * (SPEED_MAX / Mathf.Abs(velocity.y));
 					}
 					break;
 				case STEP.JUMP: //上昇
 					if(Input.GetMouseButtonUp(0)){ //ジャンプキー
 						// Letting go halves the rise once per jump. It has no effect once moving
 						// down.
-						if(!is_key_released && pos.y > 0){ //どこでも何回でも
-							pos.y = pos.y * JUMP_KEY_RELEASE_REDUCE;
+						if(!is_key_released && velocity.y > 0){ //どこでも何回でも
+							velocity.y = velocity.y * JUMP_KEY_RELEASE_REDUCE;
 							is_key_released = true;
 						}
 					}
 					break;
 			}
 			//calc data apply to object
-			GetComponent<Rigidbody2D>().velocity = pos;
+			GetComponent<Rigidbody2D>().velocity = velocity;
         }
 	}
 
