@@ -17,7 +17,7 @@ public class BulletController : MonoBehaviour {
 	}
 	
 	void Start(){
-		GetComponent<Rigidbody2D> ().velocity = transform.right.normalized * (float)speed;
+		GetComponent<Rigidbody2D> ().velocity = transform.right.normalized * speed;
 	}
 
 	void Update () {

@@ -29,13 +29,12 @@ public class CameraController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		Vector3 targetPos = target.position + offset;
-		if (targetPos.y < farBottom.transform.position.y) {
-			Vector3 farBottomPos = farBottom.transform.position;
-			targetPos.y = farBottomPos.y; 
+		if (targetPos.y < farBottom.position.y) {
+			targetPos.y = farBottom.position.y; 
 		}
 
-		if (targetPos.y > farTop.transform.position.y) {
-			targetPos.y = farTop.transform.position.y;
+		if (targetPos.y > farTop.position.y) {
+			targetPos.y = farTop.position.y;
 		}
 		// The step is smoothing × deltaTime. At 5 this passes 1 when deltaTime exceeds 0.2 s.
 		transform.position = Vector3.Lerp (transform.position, targetPos, smoothing * Time.deltaTime);

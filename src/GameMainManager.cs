@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Text;
 
 /// <summary>
 /// Runs one play session: the timer, start button, enemies and sound effects. Open resets
@@ -67,10 +66,8 @@ public class GameMainManager : MonoBehaviour {
 			}
 			//タイマー表示（整数部と小数部）
 			timerText.text = ((int)game_timer).ToString();
-			StringBuilder sb = new StringBuilder();
 			// Shows the hundredths as two digits: 12.345 shows "12" and "34".
-			sb.Append(((int)(game_timer % 1 * 100)).ToString("00"));
-			timer2.text = sb.ToString();
+			timer2.text = ((int)(game_timer % 1 * 100)).ToString("00");
 		}
 	}
 

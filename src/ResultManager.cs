@@ -46,9 +46,7 @@ public class ResultManager : MonoBehaviour {
 			// Replaces the F2 text with the whole seconds; the hundredths go into the second
 			// field.
 			clearTimeText.text = ((int)clearTime).ToString();
-			StringBuilder sb = new StringBuilder();
-			sb.Append(((int)(clearTime % 1 * 100)).ToString("00"));
-			clearTimeText2.text = sb.ToString();
+			clearTimeText2.text = ((int)(clearTime % 1 * 100)).ToString("00");
 
 			//所持剣数
 			int swordNum = PlayerPrefs.GetInt("swords",0);
@@ -79,9 +77,7 @@ public class ResultManager : MonoBehaviour {
 		}else{
 			bestTimeText.text = bestTime.ToString("F2");
 			bestTimeText.text = ((int)bestTime).ToString();
-			StringBuilder sb = new StringBuilder();
-			sb.Append(((int)(bestTime % 1 * 100)).ToString("00"));
-			bestTimeText2.text = sb.ToString();
+			bestTimeText2.text = ((int)(bestTime % 1 * 100)).ToString("00");
 		}
 
 		//経験値加算
