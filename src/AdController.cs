@@ -30,7 +30,7 @@ public class AdController : MonoBehaviour {
 		if(pauseStatus == false && Application.platform == RuntimePlatform.Android) {
 			unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
-			//Android Pluginクラスの取得を取得してメソッドを呼び出す
+			//Android Pluginクラスを取得してメソッドを呼び出す
 			//pluginクラスは何回も使うので、publicもしくはprivateな変数にしておくと良い
 			plugin = new AndroidJavaClass ("jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin");
 			plugin.CallStatic ("activateGF", activity, false, true, true);

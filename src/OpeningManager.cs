@@ -12,8 +12,8 @@ public class OpeningManager : MonoBehaviour {
 	public Sprite[] talkText;
 	public int[] text_order; //talktextのどれを表示するか
 	public Sprite[] edTalkText;
-	public int[] ed_text_order; //talktextのどれを表示するか
-	public int mode; //０：タイトル截図　１：エンディング
+	public int[] ed_text_order; //edTalkTextのどれを表示するか
+	public int mode; //０：オープニング　１：エンディング
 	private int talkCnt;
 	public Image playerHead;
 	public Sprite[] playerFaces;
@@ -23,7 +23,7 @@ public class OpeningManager : MonoBehaviour {
 	
 	public void Open(int _mode){
         
-	    //Soud
+	    //Sound
 	    audioSE.volume = 0.3f;
 		gameObject.SetActive (true);
 		// Either story starts from its first line.
@@ -60,7 +60,7 @@ public class OpeningManager : MonoBehaviour {
 
 	void Update(){
 		switch(mode){
-		case 0: //CreditOpening
+		case 0: //Opening
 			// talkText needs at least as many entries as text_order. The faces change on taps 14,
 			// 19 and 21; playerFaces needs at least four entries.
 			if(Input.GetMouseButtonUp(0) && talkCnt < text_order.Length){
@@ -86,7 +86,7 @@ public class OpeningManager : MonoBehaviour {
 				OnClickTitle();
 			}
 			break;
-		case 1: //EDOpening
+		case 1: //Ending
 			// ed_text_order and edTalkText must be at least as long as each other in step. Taps 1,
 			// 2, 4, 6 and 12 change the face.
 			if(Input.GetMouseButtonUp(0) && talkCnt < ed_text_order.Length){

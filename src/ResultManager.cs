@@ -7,7 +7,7 @@ public class ResultManager : MonoBehaviour {
 	public GameMainManager gameMain; //ゲームメイン画面
 	public InitManager initManager; //Splash画面
 	private float bestTime;
-	public float clearTime; // タイマー値示用
+	public float clearTime; // タイマー値表示用
 	public Text clearTimeText;
 	public Text clearTimeText2;
 	public Text bestTimeText;
